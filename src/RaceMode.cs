@@ -14,4 +14,8 @@ public class RaceMode : MonoBehaviour {
 		
 	}
 	
+	public virtual void FixedUpdate(){}
+	
+	public virtual void OnGUI(){}
+	
 }
