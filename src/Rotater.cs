@@ -22,10 +22,9 @@ public class Rotater : MonoBehaviour
         }
         else
         {
-            // Manual mode turns only while the mouse moves, but by the Horizontal and Vertical
-            // axes.
-            if (Input.GetAxis("Mouse X") != 0) transform.RotateAround(transform.position, Vector3.up, Input.GetAxis("Horizontal") * xSpeed * Time.deltaTime);
-            if (Input.GetAxis("Mouse Y") != 0) transform.RotateAround(transform.position, Vector3.right, Input.GetAxis("Vertical") * ySpeed * Time.deltaTime);
+            // Manual mode turns by the mouse's movement.
+            if (Input.GetAxis("Mouse X") != 0) transform.RotateAround(transform.position, Vector3.up, Input.GetAxis("Mouse X") * xSpeed * Time.deltaTime);
+            if (Input.GetAxis("Mouse Y") != 0) transform.RotateAround(transform.position, Vector3.right, Input.GetAxis("Mouse Y") * ySpeed * Time.deltaTime);
         }
     }
 }

@@ -27,6 +27,7 @@ public class SteeringControl : StickControl {
 		
 			// Brings the difference into the -180..180 range.
 			if( steerAngle > 180 ) steerAngle -= 360;
+			if( steerAngle < -180 ) steerAngle += 360;
 		
 			// Doubled, so 10 degrees of tilt steers 20.
 			steerAngle*=2;
