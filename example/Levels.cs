@@ -92,7 +92,7 @@ public static class Levels
         vehicle.camForward = camForward;
         vehicle.camZoom = 1;
         vehicle.wheels = new WheelCollider[4];
-        string[] names = { "Wheel FL", "Wheel FR", "Wheel RL", "Wheel RR" };
+        string[] names = { "WheelFL", "WheelFR", "WheelRL", "WheelRR" };
         for (int i = 0; i < 4; i++)
         {
             var wheel = Make<WheelCollider>(names[i], new Vector3(i % 2 == 0 ? -0.8f : 0.8f, -0.3f, i < 2 ? 1.4f : -1.4f), root.transform);
@@ -140,8 +140,8 @@ public static class Levels
     {
         Make<ControlScript>("ControlScript", Vector3.zero);
         Ground();
-        Make<BoxCollider>("Wall", new Vector3(12, 2.5f, 500)).size = new Vector3(14, 5, 2000);
-        var water = Make<BoxCollider>("Water", new Vector3(0, 1, 320));
+        Make<BoxCollider>("Wall", new Vector3(-12, 2.5f, 500)).size = new Vector3(14, 5, 2000);
+        var water = Make<BoxCollider>("Water", new Vector3(0, 1, 160));
         water.size = new Vector3(20, 2, 40);
         water.isTrigger = true;
         water.gameObject.layer = 4;
@@ -211,13 +211,13 @@ public static class Levels
 
         Make<CameraButton>("CameraButton", Vector3.zero).currentCamera = camera.gameObject;
         Make<RearCameraButton>("RearCameraButton", Vector3.zero).currentCamera = camera.gameObject;
-        var spinner = Make<Rotater>("Rotater", new Vector3(-20, 2, 20));
+        var spinner = Make<Rotater>("Rotater", new Vector3(20, 2, 20));
         spinner.xSpeed = 90;
         spinner.ySpeed = spinner.zSpeed = 0;
-        var mouseRotater = Make<Rotater>("MouseRotater", new Vector3(-20, 2, 40));
+        var mouseRotater = Make<Rotater>("MouseRotater", new Vector3(20, 2, 40));
         mouseRotater.manual = true;
         mouseRotater.xSpeed = mouseRotater.ySpeed = 90;
-        Make<randomRotate>("RandomProp", new Vector3(-20, 2, 60));
+        Make<randomRotate>("RandomProp", new Vector3(20, 2, 60));
 
         var track = Make<TrackController>("TrackController", Vector3.zero);
         track.vehicles = new[] { Vehicle("Car", 30, 5, new Vector3(0, 0.8f, 0.2f)), Vehicle("Buggy", 40, 4, new Vector3(0, 1, 0)) };

@@ -38,6 +38,8 @@ public static class Program
     public static void Start(params string[] args)
     {
         Time.timeScale = 1;
+        Input.ResetInputAxes();
+        Application.hasQuit = false;
         CurrentSettings.controlMode = args.Length > 1 ? int.Parse(args[1]) : 0;
         CurrentSettings.vehicleSelected = args.Length > 2 ? int.Parse(args[2]) : 0;
         CurrentSettings.toggleAutoShift = args.Length <= 3 || args[3] != "manual";
@@ -83,9 +85,10 @@ public static class Program
     {
         for (int i = 0; i < frames; i++)
         {
-            Player.Frame(1 / 60f);
             if (Application.isLoadingLevel) Levels.Load(Application.loadedLevelName);
+            Player.Frame(1 / 60f);
         }
+        if (Application.isLoadingLevel) Levels.Load(Application.loadedLevelName);
     }
 
     public static T Find<T>() where T : UnityEngine.Object

@@ -48,6 +48,16 @@ namespace UnityEngine
 
         public static bool GetMouseButton(int button) { return mouseButtons[button]; }
 
+        /// <summary>Lets go of every axis, button, touch and tilt.</summary>
+        public static void ResetInputAxes()
+        {
+            axes.Clear();
+            buttonsDown.Clear();
+            mouseButtons[0] = false;
+            touches = new Touch[0];
+            acceleration = Vector3.zero;
+        }
+
         public static void SetAxis(string axisName, float value) { axes[axisName] = value; }
 
         /// <summary>A button pressed between frames goes down in the next frame.</summary>
