@@ -69,6 +69,7 @@ public static class Levels
         Make<ControlScript>("ControlScript", Vector3.zero).useMetricUnits = true;
         Ground();
         var demo = Make<DemoController>("DemoController", Vector3.zero);
+        demo.spawnRotation = Vector3.zero;
         demo.vehicle = Vehicle("Car", 30, 5, new Vector3(0, 0.8f, 0.2f));
         demo.mainCam = MainCamera().transform;
         demo.testHud = TestHud().transform;
@@ -220,6 +221,7 @@ public static class Levels
         Make<randomRotate>("RandomProp", new Vector3(20, 2, 60));
 
         var track = Make<TrackController>("TrackController", Vector3.zero);
+        track.spawnRotation = Vector3.zero;
         track.vehicles = new[] { Vehicle("Car", 30, 5, new Vector3(0, 0.8f, 0.2f)), Vehicle("Buggy", 40, 4, new Vector3(0, 1, 0)) };
         track.mainCam = camera.transform;
         track.raceMode = trial;

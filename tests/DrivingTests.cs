@@ -63,9 +63,9 @@ public class DrivingTests
     [Fact]
     public void RespawnResetAndRestartButtons()
     {
-        Game.Play("track", "run 300");
+        Game.Play("track", "axis Roll -1", "run 10", "axis Roll 0", "run 300");
         VehicleParent car = Game.Car;
-        Assert.Equal(1, Game.Roll(car.gameObject), 1);
+        Assert.InRange(Game.Roll(car.gameObject), 5, 30);
         Game.Then("button Reset 1", "run 1", "button Reset 0");
         Assert.Equal(0, Game.Roll(car.gameObject), 3);
         Game.Then("axis Accel 1", "run 120", "button Respawn 1", "run 1", "button Respawn 0");
