@@ -105,7 +105,7 @@ public class WheelTests
         water.ignoreWheelColliders = ignoreWheels;
         Rigidbody body = Game.Car.rigidbody;
         body.velocity = Vector3.zero;
-        water.gameObject.SendMessage("OnTriggerStay", Game.Car.collider);
+        water.gameObject.SendMessage("OnTriggerStay", Game.Car.GetComponent(typeof(BoxCollider)));
         Assert.Equal(9.81f * 0.2f * factor * 0.01f, body.velocity.y, 5);
         Assert.Equal(2 * 100 * factor / 1000 * 0.01f, body.velocity.z, 5);
         body.velocity = Vector3.zero;

@@ -152,9 +152,8 @@ namespace UnityEngine
         internal override bool IsDestroyed() { return destroyed || gameObject == null || gameObject.destroyed; }
 
         public Transform transform { get { return gameObject.transform; } }
-        public string tag { get { return gameObject.tag; } set { gameObject.tag = value; } }
+        public string tag { get { return gameObject.tag; } }
         public Rigidbody rigidbody { get { return gameObject.rigidbody; } }
-        public Collider collider { get { return gameObject.collider; } }
 
         public Component GetComponent(Type type) { return gameObject.GetComponent(type); }
     }

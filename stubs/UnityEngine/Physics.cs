@@ -35,8 +35,7 @@ namespace UnityEngine
 
     public struct WheelHit
     {
-        public Vector3 point, normal;
-        public Collider collider;
+        public Vector3 normal;
     }
 
     public struct Bounds
@@ -190,7 +189,7 @@ namespace UnityEngine
             hit = new WheelHit();
             RaycastHit ground;
             if (!Physics.Cast(new Ray(transform.TransformPoint(center), -transform.up), out ground, radius + suspensionDistance, attachedRigidbody)) return false;
-            hit = new WheelHit { point = ground.point, normal = ground.normal, collider = ground.collider };
+            hit = new WheelHit { normal = ground.normal };
             return true;
         }
 
