@@ -6,9 +6,9 @@ public class DrivingTests
     [Fact]
     public void KeysDriveSteerAndBrakeTheVehicle()
     {
-        Game.Play("track", "run 300", "axis Accel 1", "run 120");
+        Game.Play("track", "run 300", "axis Accel 1", "run 90");
         VehicleParent car = Game.Car;
-        Assert.InRange(car.forwardSpeed, 5, 30);
+        Assert.InRange(car.forwardSpeed, 5, 14);
         Assert.True(car.transform.position.z > 5);
         Assert.Equal(1, car.gear);
         Assert.InRange(car.engine.pitch, car.minPitch + 0.1f, car.maxPitch);

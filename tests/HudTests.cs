@@ -35,7 +35,7 @@ public class HudTests
         string state = Game.Play("track", "run 2");
         Assert.Contains("labels=[\"Section:00.0 [mainShadow]\"", state);
         Assert.Contains("\"0 mph\", \"Gear: N\", \"3\"]", state);
-        Assert.Contains("\"2\"]", Game.Then("run 60"));
+        Assert.Contains("\"2\"]", Game.Then("run 90"));
         Assert.Contains("\"1\"]", Game.Then("run 60"));
         Assert.Equal(1, Game.Car.brakeModifier);
         Assert.Contains("\"GO\"]", Game.Then("run 60"));
