@@ -220,14 +220,9 @@ namespace UnityEngine
             return found;
         }
 
-        static List<Collider> Colliders()
+        static Collider[] Colliders()
         {
-            var list = new List<Collider>();
-            foreach (GameObject go in GameObject.scene)
-                if (go.activeInHierarchy)
-                    foreach (Component c in go.components)
-                        if (c is Collider) list.Add((Collider)c);
-            return list;
+            return Array.ConvertAll(Object.FindObjectsOfType(typeof(Collider)), o => (Collider)o);
         }
 
         /// <summary>
@@ -236,7 +231,7 @@ namespace UnityEngine
         /// </summary>
         internal static void Step(float dt)
         {
-            List<Collider> colliders = Colliders();
+            Collider[] colliders = Colliders();
             foreach (GameObject go in GameObject.scene.ToArray())
             {
                 Rigidbody body = go.rigidbody;
