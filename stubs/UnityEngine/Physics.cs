@@ -1,7 +1,6 @@
 // A plain stand-in for Unity's engine: rigidbodies, colliders, rays and the physics step. Bodies fall
 // and move by their velocities; there are no contacts or collision response beyond triggers.
 using System;
-using System.Collections.Generic;
 
 namespace UnityEngine
 {
