@@ -115,6 +115,8 @@ public static class Program
         if (speedometer) parts.Add("speedo=" + Needle(speedometer.marker));
         var tachometer = Find<Tachometer>();
         if (tachometer) parts.Add("tacho=" + Needle(tachometer.marker));
+        var steeringWheel = Find<SteeringWheel>();
+        if (steeringWheel) parts.Add("wheel=" + Needle(steeringWheel.gameObject));
         parts.Add("broadcast=\"" + CurrentSettings.broadcast + "\"");
         foreach (GUITexture texture in UnityEngine.Object.FindObjectsOfType(typeof(GUITexture)))
             parts.Add(texture.gameObject.name + "=(" + texture.transform.position.x.ToString("0.00") + ", " + texture.transform.position.y.ToString("0.00") + ") a=" + texture.color.a.ToString("0.00"));

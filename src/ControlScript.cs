@@ -146,7 +146,7 @@ public class ControlScript : MonoBehaviour {
 		
 		// Frame time in milliseconds scaled by timeScale. At 60 fps it is about 16.7, or 8.3 at
 		// timeScale 0.5.
-		delta = Time.deltaTime *1000 * Time.timeScale;
+		delta = Time.deltaTime *1000;
 
 	}
 

@@ -33,7 +33,7 @@ public class DemoController : MonoBehaviour {
 	void Update(){
 		
 		// Same formula as ControlScript, so either script keeps delta current.
-		ControlScript.delta = Time.deltaTime *1000 * Time.timeScale;
+		ControlScript.delta = Time.deltaTime *1000;
 		
 		// Below fallLimit the vehicle goes back to the origin, not to spawnPointSet, with all
 		// motion cleared.

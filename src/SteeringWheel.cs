@@ -7,11 +7,10 @@ public class SteeringWheel : MonoBehaviour {
 
 	void Update () {
 		
-		Quaternion rotation = this.transform.localRotation;
-		// Opposite sign to steer input, scaled by 63 degrees in radians. Full input writes about
-		// -1.1 into the z component.
-		rotation.z = -vehicle.steerInput * Mathf.Deg2Rad * 63;
-		this.transform.localRotation = rotation;
+		Vector3 angles = this.transform.localEulerAngles;
+		// Opposite sign to steer input, turned about z by 63 degrees at full input.
+		angles.z = -vehicle.steerInput * 63;
+		this.transform.localEulerAngles = angles;
 		
 	}
 	

@@ -47,7 +47,7 @@ public class TrackController : MonoBehaviour
         if (!loaded)
         {
             Time.fixedDeltaTime = Time.timeScale * 0.01f;
-            ControlScript.delta = Time.deltaTime * 1000 * Time.timeScale;
+            ControlScript.delta = Time.deltaTime * 1000;
 
             automaticShift = CurrentSettings.toggleAutoShift;
 

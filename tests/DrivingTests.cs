@@ -82,6 +82,6 @@ public class DrivingTests
     {
         Game.Play("track", "run 300", "axis Horizontal 0.5", "run 30");
         var wheel = GameObject.Find("SteeringWheel");
-        Assert.Equal(-0.5f * Mathf.Deg2Rad * 63, wheel.transform.localRotation.z, 3);
+        Assert.Equal(360 - 0.5f * 63, wheel.transform.localEulerAngles.z, 1);
     }
 }
