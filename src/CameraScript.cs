@@ -89,7 +89,7 @@ public class CameraScript : MonoBehaviour
 
     public virtual void Start()
     {
-        if ((UnityEngine.Object)this.target)
+        if (this.target)
         {
             this.targetScript = (VehicleParent) this.target.GetComponent(typeof(VehicleParent));
             this.angle += this.targetScript.camAngleChange;
@@ -101,14 +101,14 @@ public class CameraScript : MonoBehaviour
             this.follower.localEulerAngles = Vector3.zero;
             this.follower2.parent = this.follower;
             this.follower2.localPosition = Vector3.zero;
-            this.follower2.localEulerAngles = new Vector3(this.angle, (float) 0, (float) 0);
+            this.follower2.localEulerAngles = new Vector3(this.angle, 0, 0);
             this.follower3.parent = this.follower2;
-            this.follower3.localPosition = new Vector3((float) 0, (float) 0, -this.distance);
+            this.follower3.localPosition = new Vector3(0, 0, -this.distance);
             this.initialDistance = this.distance;
             this.follower3.localEulerAngles = Vector3.zero;
             this.follower4.parent = this.follower3;
             this.follower4.localPosition = Vector3.zero;
-            this.follower4.localEulerAngles = new Vector3(this.angle2, (float) 0, (float) 0);
+            this.follower4.localEulerAngles = new Vector3(this.angle2, 0, 0);
             this.upDirection = this.target.up;
             this.upDirectionLerpless = this.upDirection;
             this.unlockedDirection = this.target.forward;
@@ -129,12 +129,12 @@ public class CameraScript : MonoBehaviour
             this.lookBackButtonDown = true;
             this.lookBackButton = true;
         }
-        if ((UnityEngine.Object)this.target)
+        if (this.target)
         {
             // While the hit sound plays during a crash, the camera pulls in by 1 unit at rate
             // delta. Once the sound stops, it eases back to the start distance at one hundredth of
             // that rate.
-            if ((UnityEngine.Object)this.targetScript.hitSource)
+            if (this.targetScript.hitSource)
                 this.distance = Mathf.Lerp(this.distance, !(this.targetScript.hitSource.isPlaying && this.targetScript.crashing) ? this.initialDistance : this.initialDistance - 1, this.delta * ((!this.targetScript.hitSource.isPlaying) ? 0.01f : 1));
             else
                 this.distance = this.initialDistance;
@@ -142,8 +142,8 @@ public class CameraScript : MonoBehaviour
         }
         // lerpSpeed is zeroed whenever the lock state flips, then climbs by 0.005 per delta up to
         // 1. This fades in the unlocked rotation follow in FixedUpdate.
-        this.lerpSpeed = Mathf.Min((float) 1, (float) (this.lerpSpeed + this.delta * 0.005f));
-        if ((UnityEngine.Object)this.target)
+        this.lerpSpeed = Mathf.Min(1, this.lerpSpeed + this.delta * 0.005f);
+        if (this.target)
         {
             // The camera mode can only be toggled from the chase position (pos 0).
             if (UnityEngine.Input.GetButtonDown(ControlScript.changeCamModeButtonStatic) && this.pos == 0)
@@ -153,13 +153,13 @@ public class CameraScript : MonoBehaviour
             {
                 // The vehicle's volume scales with camera distance: 0.2 per unit, clamped to
                 // 0.3..1, so 5 units or more gives full volume.
-                this.targetScript.volumeFactor = Mathf.Min((float) 1, (float) Mathf.Max(0.3f, (float) (Vector3.Distance(this.transform.position, this.target.position) * 0.2f)));
+                this.targetScript.volumeFactor = Mathf.Min(1, Mathf.Max(0.3f, Vector3.Distance(this.transform.position, this.target.position) * 0.2f));
                 if (!this.mode)
                 {
                     // Pushing the stick up or sideways orbits up to 90 degrees. Pulling it back
                     // measures the yaw from 180, so the view faces the rear. Full vertical
                     // deflection halves the side range to 45 degrees.
-                    float yaw = this.camAxis.y >= 0 ? this.camAxis.x * ((float) (90 - 90 * Mathf.Abs(this.camAxis.y) * 0.5f)) : (float) (180 - this.camAxis.x * (90 - 90 * Mathf.Abs(this.camAxis.y) * 0.5f));
+                    float yaw = this.camAxis.y >= 0 ? this.camAxis.x * (90 - 90 * Mathf.Abs(this.camAxis.y) * 0.5f) : 180 - this.camAxis.x * (90 - 90 * Mathf.Abs(this.camAxis.y) * 0.5f);
                     Vector3 pivotAngles = this.follower2.localEulerAngles;
                     pivotAngles.y = yaw;
                     this.follower2.localEulerAngles = pivotAngles;
@@ -176,13 +176,13 @@ public class CameraScript : MonoBehaviour
                     // In the alternate mode, stick Y pitches the pivot by up to 10 degrees and the
                     // tilt by up to modeAngle2. Stick X orbits by up to modeAngle from the front
                     // or the rear.
-                    pivotAngles.x = (float) (this.angle + this.camAxis.y * 10);
+                    pivotAngles.x = this.angle + this.camAxis.y * 10;
                     this.follower2.localEulerAngles = pivotAngles;
                     Vector3 tiltAngles = this.follower4.localEulerAngles;
-                    tiltAngles.x = (float) (this.angle2 - this.camAxis.y * this.modeAngle2);
+                    tiltAngles.x = this.angle2 - this.camAxis.y * this.modeAngle2;
                     this.follower4.localEulerAngles = tiltAngles;
                     pivotAngles = this.follower2.localEulerAngles;
-                    pivotAngles.y = (float) (this.camAxis.x * this.modeAngle - ((!this.lookForward || this.lookBackButton) ? (float) 180 : (float) 0));
+                    pivotAngles.y = this.camAxis.x * this.modeAngle - ((!this.lookForward || this.lookBackButton) ? 180 : 0);
                     this.follower2.localEulerAngles = pivotAngles;
                 }
             }
@@ -201,7 +201,7 @@ public class CameraScript : MonoBehaviour
                 // snapping to 180.
                 if (Mathf.Abs(this.camAxis.x) == 0 || this.mode)
                 {
-                    float lookYaw = 180 + ((!this.mode) ? (float) 0 : (float) (this.camAxis.x * this.modeAngle));
+                    float lookYaw = 180 + ((!this.mode) ? 0 : this.camAxis.x * this.modeAngle);
                     Vector3 lookAngles = this.follower2.localEulerAngles;
                     lookAngles.y = lookYaw;
                     this.follower2.localEulerAngles = lookAngles;
@@ -222,7 +222,7 @@ public class CameraScript : MonoBehaviour
                 // pos only toggles between 0 and 1. The in-car view gets a nearer clip plane so
                 // the close cockpit geometry is not clipped away.
                 this.pos = this.pos != 0 ? 0 : 1;
-                ((Camera) this.GetComponent(typeof(Camera))).nearClipPlane = this.pos <= 0 ? (float) 0.03 : (float) 0.01;
+                ((Camera) this.GetComponent(typeof(Camera))).nearClipPlane = this.pos <= 0 ? 0.03f : 0.01f;
             }
         }
     }
@@ -230,7 +230,7 @@ public class CameraScript : MonoBehaviour
     public virtual void FixedUpdate()
     {
         this.fixedDelta = ControlScript.fixedDelta;
-        if ((UnityEngine.Object)this.target)
+        if (this.target)
         {
             this.perspective.position = this.target.position;
             // perspective tracks the vehicle's position and eases toward the heading of norm.
@@ -242,12 +242,12 @@ public class CameraScript : MonoBehaviour
                 this.follower2.gameObject.SetActive(true);
                 this.follower3.gameObject.SetActive(true);
                 this.follower4.gameObject.SetActive(true);
-                this.transform.parent = (Transform) null;
+                this.transform.parent = null;
                 // Locked means the rig follows the vehicle's own heading. Being grounded, looking
                 // back, a calm and upright airborne state, or stick input keep it locked. A crash,
                 // water, tumbling or a fast vertical speed of 30 or more release it, so it follows
                 // the direction of travel instead.
-                if (this.targetScript.oneGrounded || !this.lookForward && !this.targetScript.inWater && !this.targetScript.crashing || (!this.targetScript.oneGrounded && (!(((Rigidbody) this.target.rigidbody).angularVelocity.sqrMagnitude >= 1) && !(Vector3.Dot(Vector3.up, this.target.up) <= 0.8f) && (!(Mathf.Abs(((Rigidbody) this.target.rigidbody).velocity.y) >= 30) && !this.targetScript.inWater && !this.targetScript.crashing)) || (this.camAxis.x != 0 || this.camAxis.y != 0) && !this.targetScript.crashing && !(((Rigidbody) this.target.rigidbody).angularVelocity.sqrMagnitude >= 1)))
+                if (this.targetScript.oneGrounded || !this.lookForward && !this.targetScript.inWater && !this.targetScript.crashing || (!this.targetScript.oneGrounded && (!(this.target.rigidbody.angularVelocity.sqrMagnitude >= 1) && !(Vector3.Dot(Vector3.up, this.target.up) <= 0.8f) && (!(Mathf.Abs(this.target.rigidbody.velocity.y) >= 30) && !this.targetScript.inWater && !this.targetScript.crashing)) || (this.camAxis.x != 0 || this.camAxis.y != 0) && !this.targetScript.crashing && !(this.target.rigidbody.angularVelocity.sqrMagnitude >= 1)))
                 {
                     if (!this.locked)
                         this.lerpSpeed = 0;
@@ -261,55 +261,55 @@ public class CameraScript : MonoBehaviour
                 }
                 // While locked, airborne, with no input and the camera facing roughly the car's
                 // way, positional smoothing drops to a fifth to damp jumps.
-                this.moveLerp2 = (this.locked && !this.targetScript.oneGrounded && this.camAxis.x == 0 && this.camAxis.y == 0 && !this.lookBackButton && !(Vector3.Dot(this.target.forward, this.transform.forward) <= 0.7f)) ? (float) 0.2 : 1;
+                this.moveLerp2 = (this.locked && !this.targetScript.oneGrounded && this.camAxis.x == 0 && this.camAxis.y == 0 && !this.lookBackButton && !(Vector3.Dot(this.target.forward, this.transform.forward) <= 0.7f)) ? 0.2f : 1;
                 // Without camRoll, or during a crash that does not allow roll, the camera keeps
                 // world up. Otherwise it rolls with the averaged ground normal.
                 if (!this.targetScript.camRoll || !this.targetScript.rollCrash && this.targetScript.crashing)
                 {
-                    this.upDirection = Vector3.Lerp(this.upDirection, Vector3.up, (float) (0.01f * this.fixedDelta));
+                    this.upDirection = Vector3.Lerp(this.upDirection, Vector3.up, 0.01f * this.fixedDelta);
                     this.upDirectionLerpless = Vector3.up;
-                    this.follower.rotation = Quaternion.Lerp(this.follower.rotation, Quaternion.AngleAxis(this.target.eulerAngles.y, Vector3.up), (float) (this.fixedDelta * 0.1f));
-                    this.follower.position = this.target.TransformPoint(((Rigidbody) this.target.rigidbody).centerOfMass);
+                    this.follower.rotation = Quaternion.Lerp(this.follower.rotation, Quaternion.AngleAxis(this.target.eulerAngles.y, Vector3.up), this.fixedDelta * 0.1f);
+                    this.follower.position = this.target.TransformPoint(this.target.rigidbody.centerOfMass);
                 }
                 else
                 {
-                    this.upDirection = Vector3.Lerp(this.upDirection, this.targetScript.normalAverage, (float) (0.01f * this.fixedDelta));
+                    this.upDirection = Vector3.Lerp(this.upDirection, this.targetScript.normalAverage, 0.01f * this.fixedDelta);
                     this.upDirectionLerpless = this.targetScript.normalAverage;
-                    this.follower.rotation = Quaternion.Lerp(this.follower.rotation, this.targetScript.norm.transform.rotation, (float) (this.fixedDelta * 0.1f));
-                    this.follower.position = this.target.TransformPoint(((Rigidbody) this.target.rigidbody).centerOfMass);
+                    this.follower.rotation = Quaternion.Lerp(this.follower.rotation, this.targetScript.norm.transform.rotation, this.fixedDelta * 0.1f);
+                    this.follower.position = this.target.TransformPoint(this.target.rigidbody.centerOfMass);
                 }
                 // Velocity direction is blended in quickly (0.1) unless travel is steeply vertical
                 // and still agrees with the current direction, in which case it blends at 0.01.
-                this.lockDirLerp = (Mathf.Abs(Vector3.Dot(((Rigidbody) this.target.rigidbody).velocity.normalized, Vector3.up)) < 0.7f || !(Vector3.Dot(this.unlockedDirection, ((Rigidbody) this.target.rigidbody).velocity.normalized) >= 0.2f)) ? 0.1f : 0.01f;
+                this.lockDirLerp = (Mathf.Abs(Vector3.Dot(this.target.rigidbody.velocity.normalized, Vector3.up)) < 0.7f || !(Vector3.Dot(this.unlockedDirection, this.target.rigidbody.velocity.normalized) >= 0.2f)) ? 0.1f : 0.01f;
                 // Below speed 5 (25 squared) the velocity direction is too noisy to follow, so
                 // unlockedDirection is left unchanged.
-                if (!(((Rigidbody) this.target.rigidbody).velocity.sqrMagnitude <= 25))
+                if (!(this.target.rigidbody.velocity.sqrMagnitude <= 25))
                 {
                     if (this.locked)
                         this.unlockedDirection = this.target.forward;
                     else
-                        this.unlockedDirection = Vector3.Lerp(this.unlockedDirection, ((Rigidbody) this.target.rigidbody).velocity.normalized, this.lockDirLerp * this.fixedDelta);
+                        this.unlockedDirection = Vector3.Lerp(this.unlockedDirection, this.target.rigidbody.velocity.normalized, this.lockDirLerp * this.fixedDelta);
                 }
                 if (!this.locked)
                     this.follower.rotation = Quaternion.Lerp(this.follower.rotation, Quaternion.LookRotation(this.unlockedDirection, this.upDirection), this.lerpSpeed * this.fixedDelta);
-                this.moveLerp = Mathf.Clamp(Mathf.Abs(this.camAxis.x) * 10, (float) 1, (float) 10);
+                this.moveLerp = Mathf.Clamp(Mathf.Abs(this.camAxis.x) * 10, 1, 10);
                 if (this.targetScript.oneGrounded)
                 {
                     // A small speed-scaled shake, full at speed 80 or more, while any wheel
                     // touches ground.
-                    float wobbleX = this.follower2.localEulerAngles.x + Mathf.Sin(Time.time * 40) * 0.05f * Mathf.Min((float) 1, (float) Mathf.Abs(this.targetScript.forwardSpeed / 80));
+                    float wobbleX = this.follower2.localEulerAngles.x + Mathf.Sin(Time.time * 40) * 0.05f * Mathf.Min(1, Mathf.Abs(this.targetScript.forwardSpeed / 80));
                     Vector3 pivotAngles = this.follower2.localEulerAngles;
                     pivotAngles.x = wobbleX;
                     this.follower2.localEulerAngles = pivotAngles;
                 }
                 RaycastHit raycastHit = new RaycastHit();
-                float groundDistance = default(float);
+                float groundDistance;
                 // Ground within 3 units lifts the camera by 3 minus the gap along the normal. For
                 // example, a hit at 1 unit lifts it by 2. Spikes, or no hit, count as 3 and give
                 // no lift.
                 if (Physics.Raycast(this.transform.position, -this.upDirectionLerpless, out raycastHit, 3) && this.locked)
                 {
-                    if (((Component) raycastHit.collider).tag != "Spikes")
+                    if (raycastHit.collider.tag != "Spikes")
                         groundDistance = raycastHit.distance;
                     else
                         groundDistance = 3;
@@ -318,10 +318,10 @@ public class CameraScript : MonoBehaviour
                     groundDistance = 3;
                 // Each local axis eases toward the follower4 offset, with the rate clamped to
                 // 0.1..1. X uses a rate ten times lower than Y, and Z ignores moveLerp2.
-                this.transform.position = this.follower4.TransformPoint(Mathf.Lerp(this.follower4.InverseTransformPoint(this.transform.position + this.targetScript.normalAverage * Mathf.Max((float) 0, (float) Mathf.Min((float) 3, (float) (3 - groundDistance)))).x, this.follower4.localPosition.x, Mathf.Max(0.1f, (float) Mathf.Min((float) 1, 0.001f * this.moveLerp * this.moveLerp2 * this.targetScript.velMag * this.fixedDelta))), Mathf.Lerp(this.follower4.InverseTransformPoint(this.transform.position + this.targetScript.normalAverage * Mathf.Max((float) 0, (float) Mathf.Min((float) 3, (float) (3 - groundDistance)))).y, this.follower4.localPosition.y, Mathf.Max(0.1f, (float) Mathf.Min((float) 1, (float) (0.01f * this.moveLerp * this.moveLerp2 * this.targetScript.velMag * this.fixedDelta)))), Mathf.Lerp(this.follower4.InverseTransformPoint(this.transform.position + this.targetScript.normalAverage * Mathf.Max((float) 0, (float) Mathf.Min((float) 3, (float) (3 - groundDistance)))).z, this.follower4.localPosition.z, Mathf.Max(0.1f, (float) Mathf.Min((float) 1, (float) (0.01f * this.moveLerp * this.targetScript.velMag * this.fixedDelta)))));
+                this.transform.position = this.follower4.TransformPoint(Mathf.Lerp(this.follower4.InverseTransformPoint(this.transform.position + this.targetScript.normalAverage * Mathf.Max(0, Mathf.Min(3, 3 - groundDistance))).x, this.follower4.localPosition.x, Mathf.Max(0.1f, Mathf.Min(1, 0.001f * this.moveLerp * this.moveLerp2 * this.targetScript.velMag * this.fixedDelta))), Mathf.Lerp(this.follower4.InverseTransformPoint(this.transform.position + this.targetScript.normalAverage * Mathf.Max(0, Mathf.Min(3, 3 - groundDistance))).y, this.follower4.localPosition.y, Mathf.Max(0.1f, Mathf.Min(1, 0.01f * this.moveLerp * this.moveLerp2 * this.targetScript.velMag * this.fixedDelta))), Mathf.Lerp(this.follower4.InverseTransformPoint(this.transform.position + this.targetScript.normalAverage * Mathf.Max(0, Mathf.Min(3, 3 - groundDistance))).z, this.follower4.localPosition.z, Mathf.Max(0.1f, Mathf.Min(1, 0.01f * this.moveLerp * this.targetScript.velMag * this.fixedDelta))));
                 // Near the ground the look direction bends toward the car, by 0.5 per unit of
                 // lift, except while pitching with the stick in the alternate mode.
-                this.transform.localRotation = Quaternion.Lerp(this.transform.rotation, Quaternion.LookRotation(this.follower4.forward + (this.target.position - this.transform.position) * Mathf.Max((float) 0, (float) Mathf.Min((float) 3, (float) (3 - groundDistance))) * (float) (!this.mode || this.camAxis.y == 0 ? 0.5f : 0), this.upDirection), this.moveLerp2 * Mathf.Max(0.1f, (float) Mathf.Min((float) 1, 0.001f * this.targetScript.velMag * this.fixedDelta)));
+                this.transform.localRotation = Quaternion.Lerp(this.transform.rotation, Quaternion.LookRotation(this.follower4.forward + (this.target.position - this.transform.position) * Mathf.Max(0, Mathf.Min(3, 3 - groundDistance)) * (!this.mode || this.camAxis.y == 0 ? 0.5f : 0), this.upDirection), this.moveLerp2 * Mathf.Max(0.1f, Mathf.Min(1, 0.001f * this.targetScript.velMag * this.fixedDelta)));
             }
             else
             {
@@ -331,7 +331,7 @@ public class CameraScript : MonoBehaviour
                 this.follower4.gameObject.SetActive(false);
                 // Vehicles with more than one wheel carry the in-car camera directly on the
                 // target.
-                this.transform.parent = ((Array) this.targetScript.wheels).Length <= 1 ? this.perspective : this.target;
+                this.transform.parent = this.targetScript.wheels.Length <= 1 ? this.perspective : this.target;
                 if (this.pos == 1)
                     if (!this.lookForward || this.lookBackButton)
                         this.transform.localPosition = this.targetScript.camBack;
@@ -339,7 +339,7 @@ public class CameraScript : MonoBehaviour
                         this.transform.localPosition = this.targetScript.camForward;
                 // Dividing by timeScale and multiplying by its ceiling keeps the turn rate steady
                 // in slow motion. The 0.0001 floor avoids dividing by zero while paused.
-                this.transform.localRotation = Quaternion.Lerp(this.transform.localRotation, Quaternion.Euler(new Vector3(this.camAxis.y * -this.inCarAngle, this.camAxis.x * this.inCarAngle + ((!this.lookForward || this.lookBackButton) ? (float) 180 : (float) 0), (float) 0)), 0.1f * this.fixedDelta / Mathf.Max(0.0001f, Time.timeScale) * Mathf.Ceil(Time.timeScale));
+                this.transform.localRotation = Quaternion.Lerp(this.transform.localRotation, Quaternion.Euler(new Vector3(this.camAxis.y * -this.inCarAngle, this.camAxis.x * this.inCarAngle + ((!this.lookForward || this.lookBackButton) ? 180 : 0), 0)), 0.1f * this.fixedDelta / Mathf.Max(0.0001f, Time.timeScale) * Mathf.Ceil(Time.timeScale));
             }
         }
     }
@@ -348,13 +348,13 @@ public class CameraScript : MonoBehaviour
     {
         // Layer 4 is skipped. The camera snaps to the first surface between the car and itself,
         // ignoring the car's own colliders.
-        if (this.pos == 0 && (UnityEngine.Object)this.target && trig.gameObject.layer != 4)
+        if (this.pos == 0 && this.target && trig.gameObject.layer != 4)
         {
             Ray ray = new Ray();
             ray.origin = this.target.position;
             ray.direction = this.transform.position - this.target.position;
             RaycastHit raycastHit = new RaycastHit();
-            if (trig.Raycast(ray, out raycastHit, Vector3.Distance(this.transform.position, this.target.position)) && !((Component) raycastHit.collider).transform.IsChildOf(this.target))
+            if (trig.Raycast(ray, out raycastHit, Vector3.Distance(this.transform.position, this.target.position)) && !raycastHit.collider.transform.IsChildOf(this.target))
                 this.transform.position = raycastHit.point;
         }
     }
