@@ -61,13 +61,13 @@ public class CarWheelColScript : MonoBehaviour
     public virtual void Start()
     {
         // A one-wheel vehicle cannot steer or lean, and a two-wheel vehicle loses camber.
-        if (((Array) ((CarWheelScript) this.visualWheel.GetComponent(typeof(CarWheelScript))).carScript.wheels).Length == 1)
+        if (((CarWheelScript) this.visualWheel.GetComponent(typeof(CarWheelScript))).carScript.wheels.Length == 1)
         {
             this.steered = false;
             this.inverseSteer = false;
             this.camber = 0;
         }
-        if (((Array) ((CarWheelScript) this.visualWheel.GetComponent(typeof(CarWheelScript))).carScript.wheels).Length == 2)
+        if (((CarWheelScript) this.visualWheel.GetComponent(typeof(CarWheelScript))).carScript.wheels.Length == 2)
             this.camber = 0;
         // Baseline copies are taken after the wheel-count overrides, so they hold the adjusted
         // values.
@@ -82,18 +82,18 @@ public class CarWheelColScript : MonoBehaviour
         this.rimWidth = Mathf.Min(this.rimWidth, (float) (this.poppedRadius - 0.01));
         // Friction grows 10% per unit of width above 0.15. For example, a width of 0.35 gives
         // 1.02.
-        this.wideFric = 1 + (this.width - (float) 0.15) * 0.1f;
-        if ((UnityEngine.Object)this.vertCol && (UnityEngine.Object)this.wideCol)
+        this.wideFric = 1 + (this.width - 0.15f) * 0.1f;
+        if (this.vertCol && this.wideCol)
         {
             // vertCol sits half a radius up. Its height equals the radius, while wideCol's height
             // spans the full diameter.
-            float vertHeight = ((WheelCollider) this.GetComponent(typeof(WheelCollider))).radius * (float) 0.5;
+            float vertHeight = ((WheelCollider) this.GetComponent(typeof(WheelCollider))).radius * 0.5f;
             Vector3 vertPosition = this.vertCol.transform.localPosition;
             vertPosition.y = vertHeight;
             this.vertCol.transform.localPosition = vertPosition;
             this.wideCol.radius = this.width;
             this.vertCol.radius = this.width;
-            this.wideCol.height = ((WheelCollider) this.GetComponent(typeof(WheelCollider))).radius * (float) 2;
+            this.wideCol.height = ((WheelCollider) this.GetComponent(typeof(WheelCollider))).radius * 2;
             this.vertCol.height = ((WheelCollider) this.GetComponent(typeof(WheelCollider))).radius;
             ((WheelEnhance) this.wideCol.GetComponent(typeof(WheelEnhance))).poppedRadius = this.rimWidth;
             ((WheelEnhance) this.wideCol.GetComponent(typeof(WheelEnhance))).poppedHeight = this.poppedRadius * 2;
@@ -112,7 +112,7 @@ public class CarWheelColScript : MonoBehaviour
             this.camber = (float) (this.caster * (double) ((WheelCollider) this.GetComponent(typeof(WheelCollider))).steerAngle * 0.01);
         // Unsteered wheels have their steer angle reset every physics step.
         if (!this.steered)
-            ((WheelCollider) this.GetComponent(typeof(WheelCollider))).steerAngle = (float) 0;
+            ((WheelCollider) this.GetComponent(typeof(WheelCollider))).steerAngle = 0;
     }
 
     public virtual void OnDrawGizmosSelected()
@@ -121,24 +121,24 @@ public class CarWheelColScript : MonoBehaviour
         Gizmos.color = Color.white;
         // White lines mark the tyre at width and radius, and yellow lines mark the rim at rimWidth
         // and poppedRadius.
-        Gizmos.DrawLine(this.transform.TransformPoint(-this.width, ((WheelCollider) this.GetComponent(typeof(WheelCollider))).radius, (float) 0), this.transform.TransformPoint(this.width, ((WheelCollider) this.GetComponent(typeof(WheelCollider))).radius, (float) 0));
-        Gizmos.DrawLine(this.transform.TransformPoint(-this.width, -((WheelCollider) this.GetComponent(typeof(WheelCollider))).radius, (float) 0), this.transform.TransformPoint(this.width, -((WheelCollider) this.GetComponent(typeof(WheelCollider))).radius, (float) 0));
-        Gizmos.DrawLine(this.transform.TransformPoint(-this.width, (float) 0, ((WheelCollider) this.GetComponent(typeof(WheelCollider))).radius), this.transform.TransformPoint(this.width, (float) 0, ((WheelCollider) this.GetComponent(typeof(WheelCollider))).radius));
-        Gizmos.DrawLine(this.transform.TransformPoint(-this.width, (float) 0, -((WheelCollider) this.GetComponent(typeof(WheelCollider))).radius), this.transform.TransformPoint(this.width, (float) 0, -((WheelCollider) this.GetComponent(typeof(WheelCollider))).radius));
+        Gizmos.DrawLine(this.transform.TransformPoint(-this.width, ((WheelCollider) this.GetComponent(typeof(WheelCollider))).radius, 0), this.transform.TransformPoint(this.width, ((WheelCollider) this.GetComponent(typeof(WheelCollider))).radius, 0));
+        Gizmos.DrawLine(this.transform.TransformPoint(-this.width, -((WheelCollider) this.GetComponent(typeof(WheelCollider))).radius, 0), this.transform.TransformPoint(this.width, -((WheelCollider) this.GetComponent(typeof(WheelCollider))).radius, 0));
+        Gizmos.DrawLine(this.transform.TransformPoint(-this.width, 0, ((WheelCollider) this.GetComponent(typeof(WheelCollider))).radius), this.transform.TransformPoint(this.width, 0, ((WheelCollider) this.GetComponent(typeof(WheelCollider))).radius));
+        Gizmos.DrawLine(this.transform.TransformPoint(-this.width, 0, -((WheelCollider) this.GetComponent(typeof(WheelCollider))).radius), this.transform.TransformPoint(this.width, 0, -((WheelCollider) this.GetComponent(typeof(WheelCollider))).radius));
         Gizmos.color = Color.yellow;
-        Gizmos.DrawLine(this.transform.TransformPoint(-this.rimWidth, this.poppedRadius, (float) 0), this.transform.TransformPoint(this.rimWidth, this.poppedRadius, (float) 0));
-        Gizmos.DrawLine(this.transform.TransformPoint(-this.rimWidth, -this.poppedRadius, (float) 0), this.transform.TransformPoint(this.rimWidth, -this.poppedRadius, (float) 0));
-        Gizmos.DrawLine(this.transform.TransformPoint(-this.rimWidth, (float) 0, this.poppedRadius), this.transform.TransformPoint(this.rimWidth, (float) 0, this.poppedRadius));
-        Gizmos.DrawLine(this.transform.TransformPoint(-this.rimWidth, (float) 0, -this.poppedRadius), this.transform.TransformPoint(this.rimWidth, (float) 0, -this.poppedRadius));
+        Gizmos.DrawLine(this.transform.TransformPoint(-this.rimWidth, this.poppedRadius, 0), this.transform.TransformPoint(this.rimWidth, this.poppedRadius, 0));
+        Gizmos.DrawLine(this.transform.TransformPoint(-this.rimWidth, -this.poppedRadius, 0), this.transform.TransformPoint(this.rimWidth, -this.poppedRadius, 0));
+        Gizmos.DrawLine(this.transform.TransformPoint(-this.rimWidth, 0, this.poppedRadius), this.transform.TransformPoint(this.rimWidth, 0, this.poppedRadius));
+        Gizmos.DrawLine(this.transform.TransformPoint(-this.rimWidth, 0, -this.poppedRadius), this.transform.TransformPoint(this.rimWidth, 0, -this.poppedRadius));
         // A step of 0.1 stops short of 2 pi, so each circle is drawn as about 63 chords.
         for (float circleAngle = 0; circleAngle < 6.28f; circleAngle += 0.1f)
         {
             Gizmos.color = Color.white;
-            Gizmos.DrawLine(this.transform.TransformPoint(-this.width, ((WheelCollider) this.GetComponent(typeof(WheelCollider))).radius * Mathf.Cos(circleAngle), ((WheelCollider) this.GetComponent(typeof(WheelCollider))).radius * Mathf.Sin(circleAngle)), this.transform.TransformPoint(-this.width, ((WheelCollider) this.GetComponent(typeof(WheelCollider))).radius * Mathf.Cos((float) (circleAngle + 0.1f)), ((WheelCollider) this.GetComponent(typeof(WheelCollider))).radius * Mathf.Sin((float) (circleAngle + 0.1f))));
-            Gizmos.DrawLine(this.transform.TransformPoint(this.width, ((WheelCollider) this.GetComponent(typeof(WheelCollider))).radius * Mathf.Cos(circleAngle), ((WheelCollider) this.GetComponent(typeof(WheelCollider))).radius * Mathf.Sin(circleAngle)), this.transform.TransformPoint(this.width, ((WheelCollider) this.GetComponent(typeof(WheelCollider))).radius * Mathf.Cos((float) (circleAngle + 0.1f)), ((WheelCollider) this.GetComponent(typeof(WheelCollider))).radius * Mathf.Sin((float) (circleAngle + 0.1f))));
+            Gizmos.DrawLine(this.transform.TransformPoint(-this.width, ((WheelCollider) this.GetComponent(typeof(WheelCollider))).radius * Mathf.Cos(circleAngle), ((WheelCollider) this.GetComponent(typeof(WheelCollider))).radius * Mathf.Sin(circleAngle)), this.transform.TransformPoint(-this.width, ((WheelCollider) this.GetComponent(typeof(WheelCollider))).radius * Mathf.Cos(circleAngle + 0.1f), ((WheelCollider) this.GetComponent(typeof(WheelCollider))).radius * Mathf.Sin(circleAngle + 0.1f)));
+            Gizmos.DrawLine(this.transform.TransformPoint(this.width, ((WheelCollider) this.GetComponent(typeof(WheelCollider))).radius * Mathf.Cos(circleAngle), ((WheelCollider) this.GetComponent(typeof(WheelCollider))).radius * Mathf.Sin(circleAngle)), this.transform.TransformPoint(this.width, ((WheelCollider) this.GetComponent(typeof(WheelCollider))).radius * Mathf.Cos(circleAngle + 0.1f), ((WheelCollider) this.GetComponent(typeof(WheelCollider))).radius * Mathf.Sin(circleAngle + 0.1f)));
             Gizmos.color = Color.yellow;
-            Gizmos.DrawLine(this.transform.TransformPoint(-this.rimWidth, this.poppedRadius * Mathf.Cos(circleAngle), this.poppedRadius * Mathf.Sin(circleAngle)), this.transform.TransformPoint(-this.rimWidth, this.poppedRadius * Mathf.Cos((float) (circleAngle + 0.1f)), this.poppedRadius * Mathf.Sin((float) (circleAngle + 0.1f))));
-            Gizmos.DrawLine(this.transform.TransformPoint(this.rimWidth, this.poppedRadius * Mathf.Cos(circleAngle), this.poppedRadius * Mathf.Sin(circleAngle)), this.transform.TransformPoint(this.rimWidth, this.poppedRadius * Mathf.Cos((float) (circleAngle + 0.1f)), this.poppedRadius * Mathf.Sin((float) (circleAngle + 0.1f))));
+            Gizmos.DrawLine(this.transform.TransformPoint(-this.rimWidth, this.poppedRadius * Mathf.Cos(circleAngle), this.poppedRadius * Mathf.Sin(circleAngle)), this.transform.TransformPoint(-this.rimWidth, this.poppedRadius * Mathf.Cos(circleAngle + 0.1f), this.poppedRadius * Mathf.Sin(circleAngle + 0.1f)));
+            Gizmos.DrawLine(this.transform.TransformPoint(this.rimWidth, this.poppedRadius * Mathf.Cos(circleAngle), this.poppedRadius * Mathf.Sin(circleAngle)), this.transform.TransformPoint(this.rimWidth, this.poppedRadius * Mathf.Cos(circleAngle + 0.1f), this.poppedRadius * Mathf.Sin(circleAngle + 0.1f)));
         }
     }
 
