@@ -36,7 +36,7 @@ public class TimeTrialMode : RaceMode
         base.init(newTarget);
     }
 
-    double timeSinceStart;
+    double countdownStart;
 
     bool hasCounted;
 
@@ -53,11 +53,11 @@ public class TimeTrialMode : RaceMode
             if (!hasCounted)
             {
                 hasCounted = true;
-                timeSinceStart = Time.time;
+                countdownStart = Time.time;
             }
             else
             {
-                double time = Time.time - timeSinceStart;
+                double time = Time.time - countdownStart;
 
                 if (time >= 1 && time < 2) send = "2";
                 else if (time >= 2 && time < 3) send = "1";
@@ -71,11 +71,10 @@ public class TimeTrialMode : RaceMode
             }
             CurrentSettings.broadcast = send;
 
-            Collider colliderClass = sections[currentSection].collider;
+            Collider sectionCollider = sections[currentSection].collider;
 
             Ray ray = new Ray(target.transform.position, Vector3.down);
             RaycastHit hit = default(RaycastHit);
-            hit = new RaycastHit();
 
             // Fills best section times with zeros the first time through, one per section; zero
             // means no best yet.
@@ -90,7 +89,7 @@ public class TimeTrialMode : RaceMode
             // The car counts as entering a section when a 10-unit downward ray from its position
             // hits that section's collider. Only the expected next section is tested, so sections
             // must be driven in array order.
-            if (colliderClass.Raycast(ray, out hit, 10))
+            if (sectionCollider.Raycast(ray, out hit, 10))
             {
                 // Timing starts only once section 0 (start/finish) is crossed; other sections are
                 // ignored until then, but the index still advances.
